@@ -87,8 +87,10 @@ namespace BelneVel.KRCModel
 		/// </summary>
 		public void SetLanguage(CultureInfo culture)
 		{
-			if (culture == null || !Directory.Exists(Path.Combine(folder, culture.Name)))
-				throw new UserException(culture == null ? "No language selected" : "Language not available: " + culture.Name);
+			if (culture == null)
+				throw new UserException("No language selected");
+			if (!Directory.Exists(Path.Combine(folder, culture.Name)))
+				throw new UserException("Language not available: " + culture.Name);
 
 			Thread.CurrentThread.CurrentUICulture = culture;
 			if (LanguageChanged != null)
