@@ -190,6 +190,12 @@ namespace BelneVel.LanguageSelection
 
 			// fill the list box with the available languages again
 			listBoxLanguages.DataSource = krcModel.Language.GetAvailableCultures(true);
+
+			// select the current language, or the one it belongs to (en for en-US)
+			CultureInfo culture = currentCulture;
+			while (culture.Name != "" && !listBoxLanguages.Items.Contains(culture))
+				culture = culture.Parent;
+			listBoxLanguages.SelectedItem = culture;
 		}
 		#endregion
 		#region OnNewLanguage
@@ -225,10 +231,9 @@ namespace BelneVel.LanguageSelection
 		/// </summary>
 		protected override void OnApply ()
 		{
-			// CultureInfo does not overload !=, so this compares references; a selection is
-			// applied unless it is the very instance stored earlier. A null SelectedItem casts to
-			// null without an exception.
-			if (currentCulture != (CultureInfo) listBoxLanguages.SelectedItem)
+			// a selection is applied unless it is the culture stored earlier (compared by name,
+			// as the list holds new instances). A null SelectedItem casts to null without an exception.
+			if (!object.Equals(currentCulture, (CultureInfo) listBoxLanguages.SelectedItem))
 			{
 				// save selected index
 				int index = listBoxLanguages.SelectedIndex;

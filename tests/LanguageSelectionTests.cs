@@ -117,7 +117,13 @@ namespace Tests
 		[Fact]
 		public void ApplySetsTheLanguageAndKeepsTheSelection()
 		{
-			ShowAndChooseDeutsch();
+			// without a choice the language stays
+			plugIn.Connect(new KrcModel(languages));
+			plugIn.Show(new object[0]);
+			plugIn.Apply();
+			Assert.Equal("en", CultureInfo.CurrentUICulture.TwoLetterISOLanguageName);
+
+			list.SelectedIndex = list.FindStringExact("Deutsch");
 			plugIn.Apply();
 
 			AssertApplied();
