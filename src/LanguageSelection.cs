@@ -232,8 +232,8 @@ namespace BelneVel.LanguageSelection
 		protected override void OnApply ()
 		{
 			// a selection is applied unless it is the culture stored earlier (compared by name,
-			// as the list holds new instances). A null SelectedItem casts to null without an exception.
-			if (!object.Equals(currentCulture, (CultureInfo) listBoxLanguages.SelectedItem))
+			// as the list holds new instances)
+			if (!object.Equals(currentCulture, listBoxLanguages.SelectedItem))
 			{
 				// save selected index
 				int index = listBoxLanguages.SelectedIndex;
